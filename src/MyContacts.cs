@@ -199,12 +199,6 @@ namespace Library
 			Directory.CreateDirectory(backup);
 		}
 	
-		public Packet Select(System.Windows.Window owner, InitFile parent_init, XmlElement lang_element, float grow_rate, StateList s_list)
-		{
-			Form f = UIThunk.WindowToForm(owner);
-			return Select(f, parent_init, lang_element, grow_rate, s_list);
-		}
-	
 		public Packet Select(Form parent_form, InitFile parent_init, XmlElement lang_element, float grow_rate, StateList s_list)
 		{
 			Packet ret_val = null;
@@ -236,6 +230,12 @@ namespace Library
 				}
 			}
 			return ret_val;
+		}
+	
+		public Packet Select(System.Windows.Window owner, InitFile parent_init, XmlElement lang_element, float grow_rate, StateList s_list)
+		{
+			Form f = UIThunk.WindowToForm(owner);
+			return Select(f, parent_init, lang_element, grow_rate, s_list);
 		}
 	}
 }

@@ -268,12 +268,6 @@ namespace Library
             }
         }
 
-        public string Select(Window owner,
-            InitFile parent_init, XmlElement lang_element, float grow_rate)
-        {
-            Form parent = UIThunk.WindowToForm(owner);
-            return Select(parent, parent_init, lang_element, grow_rate);
-        }
         /// <summary>
         /// DefName is passed by reference and written back, because the selection dialog may change
         /// the default file.
@@ -295,13 +289,13 @@ namespace Library
             DefName = d_name;
             return ret;
         }
-
-        public ArrayList Load(Window owner,
-            InitFile parent_init, XmlElement lang_element, float grow_rate, string f_name)
+        public string Select(Window owner,
+            InitFile parent_init, XmlElement lang_element, float grow_rate)
         {
             Form parent = UIThunk.WindowToForm(owner);
-            return Load(parent, parent_init, lang_element, grow_rate, f_name);
+            return Select(parent, parent_init, lang_element, grow_rate);
         }
+
         public ArrayList Load(Form owner,
             InitFile parent_init, XmlElement lang_element, float grow_rate, string f_name)
         {
@@ -334,13 +328,13 @@ namespace Library
             }
             return data;
         }
-
-        public string NameTag(Window owner,
-            InitFile parent_init, XmlElement lang_element, float grow_rate)
+        public ArrayList Load(Window owner,
+            InitFile parent_init, XmlElement lang_element, float grow_rate, string f_name)
         {
             Form parent = UIThunk.WindowToForm(owner);
-            return NameTag(parent, parent_init, lang_element, grow_rate);
+            return Load(parent, parent_init, lang_element, grow_rate, f_name);
         }
+
         public string NameTag(Form owner,
             InitFile parent_init, XmlElement lang_element, float grow_rate)
         {
@@ -350,14 +344,13 @@ namespace Library
             // send it back
             return f_name;
         }
-
-        public void Save(Window owner,
-            InitFile parent_init, XmlElement lang_element, float grow_rate, string f_name,
-            ArrayList data)
+        public string NameTag(Window owner,
+            InitFile parent_init, XmlElement lang_element, float grow_rate)
         {
             Form parent = UIThunk.WindowToForm(owner);
-            Save(parent, parent_init, lang_element, grow_rate, f_name, data);
+            return NameTag(parent, parent_init, lang_element, grow_rate);
         }
+
         public void Save(Form owner,
             InitFile parent_init, XmlElement lang_element, float grow_rate, string f_name,
             ArrayList data)
@@ -391,13 +384,14 @@ namespace Library
                     MessageBoxButtons.OK, MessageBoxIcon.Warning, grow_rate, lang_element);
             }
         }
-
-        public void Backup(Window owner,
-            InitFile parent_init, XmlElement lang_element, float grow_rate)
+        public void Save(Window owner,
+            InitFile parent_init, XmlElement lang_element, float grow_rate, string f_name,
+            ArrayList data)
         {
             Form parent = UIThunk.WindowToForm(owner);
-            Backup(parent, parent_init, lang_element, grow_rate);
+            Save(parent, parent_init, lang_element, grow_rate, f_name, data);
         }
+
         /// <summary>
         /// Backup and Restore pass TheBuild and FileDir as well as the folders, and both work
         /// against the backup folder shared by the whole root.
@@ -434,13 +428,13 @@ namespace Library
                     MessageBoxButtons.OK, MessageBoxIcon.Warning, grow_rate, lang_element);
             }
         }
-
-        public void Restore(Window owner,
+        public void Backup(Window owner,
             InitFile parent_init, XmlElement lang_element, float grow_rate)
         {
             Form parent = UIThunk.WindowToForm(owner);
-            Restore(parent, parent_init, lang_element, grow_rate);
+            Backup(parent, parent_init, lang_element, grow_rate);
         }
+
         public void Restore(Form owner,
             InitFile parent_init, XmlElement lang_element, float grow_rate)
         {
@@ -472,6 +466,12 @@ namespace Library
                 MyMessageBox.Show(owner, msg_body, msg_title,
                     MessageBoxButtons.OK, MessageBoxIcon.Warning, grow_rate, lang_element);
             }
+        }
+        public void Restore(Window owner,
+            InitFile parent_init, XmlElement lang_element, float grow_rate)
+        {
+            Form parent = UIThunk.WindowToForm(owner);
+            Restore(parent, parent_init, lang_element, grow_rate);
         }
     }
 }
