@@ -11,7 +11,7 @@ namespace Library
 {
     /// <summary>
     /// The stateless work behind MyStore and MyContacts: the files of a store folder, their
-    /// dialogs, and their backup. These methods throw on failure; the callers warn the user.
+    /// dialogs, and their backup. Its file work throws on failure; the callers warn the user.
     /// </summary>
     public static class FileStore
     {
