@@ -1,7 +1,7 @@
 using System;
 using System.Collections; // ArrayList
 using System.Collections.Generic; // List
-using System.Drawing; // Font, Point, Size, SizeF
+using System.Drawing; // Font, Rectangle, Size, SizeF
 using System.IO; // Directory, File, Path
 using System.Text; // UTF8Encoding
 using System.Windows.Forms; // Form, ListView, Button, TextBox
