@@ -114,6 +114,8 @@ namespace Library
                 f_name = ((FileListItem)file_view.SelectedItems[0].Tag).FileName;
             }
             def_name = new_def;
+            dialog.Dispose();
+            bold_font.Dispose();
             return f_name;
         }
 
@@ -137,6 +139,7 @@ namespace Library
             {
                 f_name = name_box.Text.Trim();
             }
+            dialog.Dispose();
             return f_name;
         }
 

@@ -219,16 +219,27 @@ namespace Library
 					Packet data = new Packet();
 					try
 					{
-						// A file that fails to parse still yields an empty Packet rather than
-						// null; null means the dialog was cancelled or nothing was picked.
+						// A file that cannot be read or parsed warns the user and yields null, as
+						// when the dialog was cancelled or nothing was picked.
 						data.MarkupIn(TextFile.Read(file_name), "Packet");
+						ret_val = data;
 					}
 					catch
 					{
+						XmlDocument lang_doc = LangManager.NewDocument;
+						FileStore.LangTemplate(lang_doc.DocumentElement);
+						string title = LangManager.PullText(lang_doc.DocumentElement, "StoreErrHeading");
+						string mess = LangManager.PullText(lang_doc.DocumentElement, "StoreErrLoad");
+						if (lang_element != null)
+						{
+							title = LangManager.PullText(lang_element, "StoreErrHeading");
+							mess = LangManager.PullText(lang_element, "StoreErrLoad");
+						}
+						MyMessageBox.Show(parent_form, mess, title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, grow_rate, lang_element);
 					}
-					ret_val = data;
 				}
 			}
+			fl.Dispose();
 			return ret_val;
 		}
 	

@@ -79,7 +79,9 @@ namespace Library
                 box.CancelButton = button;
             }
             FileStore.Dress(box, lang_element, grow_rate);
-            return box.ShowDialog(owner);
+            DialogResult result = box.ShowDialog(owner);
+            box.Dispose();
+            return result;
         }
     }
 }

@@ -224,10 +224,10 @@ namespace Library
         /// </summary>
         public void Move(string path)
         {
-            // make sure our store directories exist
-            Make();
             try
             {
+                // make sure our store directories exist
+                Make();
                 // the source path
                 string move_dir = path;
                 // see if we need to add a component to the path
@@ -299,14 +299,14 @@ namespace Library
         public ArrayList Load(Form owner,
             InitFile parent_init, XmlElement lang_element, float grow_rate, string f_name)
         {
-            // make sure our store directories exist
-            Make();
             // prepare our return value
             ArrayList data = new ArrayList();
             // On failure the user is warned and an empty list is returned, so callers cannot tell
             // a failed load from an empty file.
             try
             {
+                // make sure our store directories exist
+                Make();
                 // load the file data
                 string file_dir = PathToStore;
                 data = FileStore.Load(file_dir, f_name);
@@ -355,10 +355,10 @@ namespace Library
             InitFile parent_init, XmlElement lang_element, float grow_rate, string f_name,
             ArrayList data)
         {
-            // make sure our store directories exist
-            Make();
             try
             {
+                // make sure our store directories exist
+                Make();
                 // save the file data
                 string path_to_store = PathToStore;
                 FileStore.Save(path_to_store, f_name, data);
@@ -399,10 +399,10 @@ namespace Library
         public void Backup(Form owner,
             InitFile parent_init, XmlElement lang_element, float grow_rate)
         {
-            // make sure our store directories exist
-            Make();
             try
             {
+                // make sure our store directories exist
+                Make();
                 // get our build path
                 string b_path = TheBuild;
                 // get the folder to be back up
@@ -438,10 +438,10 @@ namespace Library
         public void Restore(Form owner,
             InitFile parent_init, XmlElement lang_element, float grow_rate)
         {
-            // make sure our store directories exist
-            Make();
             try
             {
+                // make sure our store directories exist
+                Make();
                 // get our build path
                 string b_path = TheBuild;
                 // get the folder to be back up

@@ -57,18 +57,18 @@ namespace Library.Tests
         }
 
         [Fact]
-        public void SelectOfAFileThatIsNotXmlGivesAnEmptyPacket()
+        public void SelectWarnsOfAFileThatIsNotXmlAndGivesNothing()
         {
             MyContacts contacts = NewContacts();
             contacts.Columns.Clear();
             contacts.Make();
             File.WriteAllText(contacts.Custom + "People/Bad.XML", "Last=Lee");
-            Packet picked;
-            using (new Answers(d => { Answers.List(d).Items[0].Selected = true; Answers.Click(d, "OK"); }))
+            using (Answers answers = new Answers(d => { Answers.List(d).Items[0].Selected = true; Answers.Click(d, "OK"); },
+                Answers.Press("OK")))
             {
-                picked = contacts.Select((Form)null, null, null, 1.0f, new StateList());
+                Assert.Null(contacts.Select((Form)null, null, null, 1.0f, new StateList()));
+                Assert.Equal(Answers.Expected("StoreErrHeading", "StoreErrLoad"), answers.Seen[1]);
             }
-            Assert.False(picked.TestValue("Last"));
         }
     }
 }
