@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
-using System.IO; // File
+using System.IO; // File, FileStream
 using System.Xml; // XmlDocument
 
 namespace Library
@@ -33,7 +33,6 @@ namespace Library
             this.FileName = f_name;
             this.DateCreate = File.GetCreationTime(f_path);
             this.DateWrite = File.GetLastWriteTime(f_path);
-            int k;
             int col_count = col_list.Count;
             if (col_count > 0)
             {
@@ -48,13 +47,12 @@ namespace Library
                 }
                 // The whole file is read as UTF-8 and parsed; a missing file or malformed XML
                 // throws out of the constructor, so callers must catch it.
-                System.IO.FileStream file_read = new System.IO.FileStream(f_path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                FileStream file_read = new FileStream(f_path, FileMode.Open, FileAccess.Read);
                 int file_size = (int)file_read.Length;
                 byte[] file_data = new byte[file_size];
                 file_read.Read(file_data, 0, file_size);
                 file_read.Close();
-                System.Text.UTF8Encoding code_tool_utf8 = new System.Text.UTF8Encoding();
-                string file_text = code_tool_utf8.GetString(file_data, 0, file_size);
+                string file_text = new UTF8Encoding().GetString(file_data, 0, file_size);
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(file_text);
                 // The null check below covers a document whose root element is not named "Data";
@@ -68,9 +66,6 @@ namespace Library
                     // stays empty.
                     if (col_tok.Length == 1 || col_tok.Length == 2 || col_tok.Length == 3)
                     {
-                        // The result of Trim is discarded, so the title part is not used to build
-                        // the row.
-                        col_tok[0].Trim();
                         string path = string.Empty;
                         if (col_tok.Length > 1)
                         {
@@ -89,7 +84,7 @@ namespace Library
                                 // the Total element inside Head inside the root.
                                 string[] path_split = path.Split('/');
                                 XmlElement here = ns_data;
-                                for (k = 0; k < path_split.Length; k++)
+                                for (int k = 0; k < path_split.Length; k++)
                                 {
                                     // The indexer returns the first child element with that name,
                                     // so with duplicate names only the first is followed.
