@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml;
-using Library;
 
 namespace Library
 {
